@@ -299,6 +299,10 @@ public class CarLogic : MonoBehaviour
     /// </summary>
     public void Missile()
     {
+        // 정면으로 나가는 미사일: 차 속도의 두 배
+        GameObject obj = Instantiate(missile_object, missile_dummy.transform.position, missile_dummy.transform.rotation) as GameObject;
+        obj.GetComponent<CarMissile>().SetSpeed(this.real_speed * 2);
+        SoundMgr.Instance.PlayEffectSound("Sound/missile_start");
     }
     bool m_isJump;
     bool m_isJump_up = true;

@@ -18,98 +18,114 @@ public class Debug
 	[Conditional("ENABLE_LOG")]
 	public static void Break()
 	{
+		UnityEngine.Debug.Break();
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void ClearDeveloperConsole()
 	{
+		UnityEngine.Debug.ClearDeveloperConsole();
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DebugBreak()
 	{
+		UnityEngine.Debug.DebugBreak();
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawLine(Vector3 start, Vector3 end)
 	{
+		UnityEngine.Debug.DrawLine(start, end);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawLine(Vector3 start, Vector3 end, Color color)
 	{
+		UnityEngine.Debug.DrawLine(start, end, color);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
 	{
+		UnityEngine.Debug.DrawLine(start, end, color, duration);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest)
 	{
+		UnityEngine.Debug.DrawLine(start, end, color, duration, depthTest);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawRay(Vector3 start, Vector3 dir)
 	{
+		UnityEngine.Debug.DrawRay(start, dir);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawRay(Vector3 start, Vector3 dir, Color color)
 	{
+		UnityEngine.Debug.DrawRay(start, dir, color);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration)
 	{
+		UnityEngine.Debug.DrawRay(start, dir, color, duration);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration, bool depthTest)
 	{
+		UnityEngine.Debug.DrawRay(start, dir, color, duration, depthTest);
 	}
 
-	/// <summary>
-	/// The body is empty, so a call does nothing even when ENABLE_LOG is defined.
-	/// </summary>
 	[Conditional("ENABLE_LOG")]
 	public static void Log(object message)
 	{
+		UnityEngine.Debug.Log(message);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void Log(object message, UnityEngine.Object context)
 	{
+		UnityEngine.Debug.Log(message, context);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogError(object message)
 	{
+		UnityEngine.Debug.LogError(message);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogError(object message, UnityEngine.Object context)
 	{
+		UnityEngine.Debug.LogError(message, context);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogException(Exception exception)
 	{
+		UnityEngine.Debug.LogException(exception);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogException(Exception exception, UnityEngine.Object context)
 	{
+		UnityEngine.Debug.LogException(exception, context);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogWarning(object message)
 	{
+		UnityEngine.Debug.LogWarning(message);
 	}
 
 	[Conditional("ENABLE_LOG")]
 	public static void LogWarning(object message, UnityEngine.Object context)
 	{
+		UnityEngine.Debug.LogWarning(message, context);
 	}
 }

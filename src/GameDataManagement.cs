@@ -143,7 +143,7 @@ public class GameDataManagement : InfoManagement
 
 	/// <summary>
 	/// Lists are stored as a count key plus one indexed key per entry; SetData reads them back in
-	/// the same form. kill_car is not saved.
+	/// the same form.
 	/// </summary>
 	public override Dictionary<string, object> GetData()
 	{
@@ -159,6 +159,7 @@ public class GameDataManagement : InfoManagement
 
 		m_jsonData.Add("kill_monster", kill_monster.ToString());
 		m_jsonData.Add("collect_gold", collect_gold.ToString());
+		m_jsonData.Add("kill_car", kill_car.ToString());
 
 		m_jsonData.Add("c_c", carList.Count.ToString());
 		for(int i = 0; i < carList.Count; i++)
@@ -191,6 +192,7 @@ public class GameDataManagement : InfoManagement
 		userIndex					= Converter.Get<int>(_data, "userIndex", 0);
 		kill_monster				= Converter.Get<long>(_data, "kill_monster", 0);
 		collect_gold				= Converter.Get<long>(_data, "collect_gold", 0);
+		kill_car					= Converter.Get<long>(_data, "kill_car", 0);
 
 		carList.Clear();
 		// A missing entry is read as 0 and still added to the list.
@@ -233,6 +235,7 @@ public class GameDataManagement : InfoManagement
 		userIndex = 0;
 		kill_monster = 0;
 		collect_gold = 0;
+		kill_car = 0;
 		carList.Clear();
 		userList.Clear();
 	}
