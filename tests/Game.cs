@@ -34,11 +34,16 @@ static class Game
 		Wait(seconds);
 	}
 
-	/// The play scene with the tutorial already seen, driving.
-	public static UIPlayDlg Play()
+	static GameObject[] s_prefabs;
+
+	/// The play scene with the tutorial already seen, driving; without the track nothing spawns.
+	public static UIPlayDlg Play(bool track = true)
 	{
 		PlayerPrefs.SetInt("tutorial", 1);
-		Load("PlayScene", 0.1f);
+		Engine.LoadScene("PlayScene");
+		s_prefabs = Find<StageLogic>().prefabList;
+		Find<StageMgr>().gameObject.SetActive(track);
+		Wait(0.1f);
 		return UIPlayDlg.instance;
 	}
 
@@ -57,7 +62,7 @@ static class Game
 	/// A live copy of the track's prefab of that name, placed at pos.
 	public static Enemy Spawn(string prefab, Vector3 pos)
 	{
-		GameObject original = Find<StageLogic>().prefabList.First(p => p.name == prefab);
+		GameObject original = s_prefabs.First(p => p.name == prefab);
 		Enemy enemy = ((GameObject)Object.Instantiate(original, pos, Quaternion.identity)).GetComponent<Enemy>();
 		enemy.Init(pos);
 		return enemy;
