@@ -38,7 +38,7 @@ public static class Program
 				if (!Click(arg))
 					Console.WriteLine("no active button " + arg);
 				break;
-			case "key":
+			case "key" when arg == "escape":
 				Engine.PressKey(KeyCode.Escape);
 				Wait(Engine.step);
 				break;

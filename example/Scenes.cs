@@ -127,7 +127,7 @@ public static class Scenes
 		for (int i = 0; i < slots; i++)
 		{
 			UIShopSlot slot = shop.shopslotlist[i] = Add<UIShopSlot>("slot" + i, shop.chiled);
-			slot.imgLock = Obj("imgLock", slot.transform);
+			slot.imgLock = Add<Image>("imgLock", slot.transform).gameObject;
 		}
 		return shop;
 	}
@@ -138,7 +138,9 @@ public static class Scenes
 		Transform ui = play.transform;
 		play.fade = Fade(ui);
 		play.textScore = Txt("textScore", ui);
+		play.textScore.text = "0m";
 		play.textGold = Txt("textGold", ui);
+		play.textGold.text = "0";
 		play.imgTurbo = Add<Image>("imgTurbo", ui);
 		play.left = Add<UIButton_Pressed>("left", ui);
 		play.right = Add<UIButton_Pressed>("right", ui);
