@@ -13,7 +13,7 @@ namespace UnityEngine
 		static int s_nextId;
 		internal readonly int m_id = ++s_nextId;
 		internal bool m_destroyed;
-		string m_name = string.Empty;
+		internal string m_name = string.Empty;
 
 		public string name
 		{
@@ -63,7 +63,6 @@ namespace UnityEngine
 
 	public sealed class GameObject : Object
 	{
-		internal string m_name;
 		internal readonly List<Component> m_components = new List<Component>();
 		internal bool m_activeSelf = true;
 		internal bool m_persistent;
