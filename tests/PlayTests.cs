@@ -369,6 +369,21 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void ResultsPopupComesAboutOneInFiveUnlessAdsAreRemoved()
+	{
+		UIResultDlg r = Play().resultDlg;
+		for (int i = 0; i < 100; i++)
+			r.Open();
+		int popups = Advertisement.shown.Count(s => s == "video");
+		Assert.InRange(popups, 10, 30);
+		AndroidInAppPurchaseManager.Client.Inventory.Purchases.Add(new GooglePurchaseTemplate { SKU = "inapp_ads" });
+		for (int i = 0; i < 100; i++)
+			r.Open();
+		Assert.Equal(popups, Advertisement.shown.Count(s => s == "video"));
+		Game.NoErrors();
+	}
+
+	[Fact]
 	public void PauseByButtonEscapeOrBackgroundFreezesTheCar()
 	{
 		UIPlayDlg p = Play();
