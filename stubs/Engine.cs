@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static bool hasQuit;
 		/// Exceptions thrown by the game's messages, logged and then passed over as the engine does.
 		public static readonly List<Exception> errors = new List<Exception>();
-		public static int frameCount { get; private set; }
+		internal static int frameCount { get; private set; }
 
 		static readonly Dictionary<string, Action> s_builders = new Dictionary<string, Action>();
 		static readonly List<GameObject> s_objects = new List<GameObject>();
@@ -45,13 +45,6 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours())
 				if (Ready(b))
 					Send(b, "OnApplicationPause", pause);
-		}
-
-		/// Runs frames for that much real time.
-		public static void Run(float seconds)
-		{
-			for (int i = 0, n = (int)Math.Round(seconds / step); i < n && !hasQuit; i++)
-				Frame();
 		}
 
 		/// Everything is destroyed, the clocks, input and random generator start again.

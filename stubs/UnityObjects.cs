@@ -312,7 +312,6 @@ namespace UnityEngine
 	{
 		internal byte[] m_bytes;
 		public byte[] bytes { get { return m_bytes; } }
-		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
 	}
 
 	public class AudioClip : Object
