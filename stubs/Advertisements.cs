@@ -21,14 +21,12 @@ namespace UnityEngine.Advertisements
     public static class Advertisement
     {
         public static string gameId;
-        public static bool testMode;
         public static List<string> shown = new List<string>();
 
-        public static void Initialize(string gameId, bool testMode = false)
+        public static void Initialize(string gameId)
         {
             Advertisement.gameId = gameId;
-            Advertisement.testMode = testMode;
-            Console.WriteLine("[ads] initialize " + gameId + (testMode ? " (test mode)" : ""));
+            Console.WriteLine("[ads] initialize " + gameId);
         }
 
         public static void Show(string placementId)
@@ -47,12 +45,10 @@ namespace UnityEngine.Advertisements
         public static class Banner
         {
             public static bool isShowing;
-            public static string placementId;
 
             public static void Show(string placementId)
             {
                 isShowing = true;
-                Banner.placementId = placementId;
                 Console.WriteLine("[ads] banner show " + placementId);
             }
 
