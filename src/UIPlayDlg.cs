@@ -588,8 +588,9 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
             tutorial.Close();
             return;
         }
-        // The back key does nothing on the results screen; otherwise it toggles the pause dialog.
-        if (resultDlg.isOpen) return;
+        // The back key does nothing on the results screen or once the car has crashed; otherwise it
+        // toggles the pause dialog.
+        if (resultDlg.isOpen || isDeath) return;
 
         if (pauseDlg.isOpen) pauseDlg.Close();
         else pauseDlg.Open();
@@ -598,10 +599,10 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
     void OnApplicationPause(bool pause)
     {
         if (null != tutorial && tutorial.isOpen) return;
-        if (resultDlg.isOpen) return;
+        if (resultDlg.isOpen || isDeath) return;
 
         // When the app is sent to the background, the run pauses unless the tutorial or results
-        // are showing.
+        // are showing or the car has crashed.
         if (false == pauseDlg.isOpen) pauseDlg.Open();
     }
 }

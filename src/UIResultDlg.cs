@@ -3,8 +3,8 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Round-end panel. Each Open call adds this round's kills and gold to the saved totals, so opening
-/// it twice for one round counts the round twice.
+/// Round-end panel. Each Open call adds the kills and gold of this round not yet counted to the saved
+/// totals, so a round's continues count each kill and coin once.
 /// </summary>
 public class UIResultDlg : MonoBehaviour {
 
@@ -23,6 +23,8 @@ public class UIResultDlg : MonoBehaviour {
     public Text killMonster;
     public Text score;
     public Text textConCost;
+    private int m_countedKillMonster;
+    private int m_countedGold;
 
     public void Open()
     {
@@ -61,9 +63,11 @@ public class UIResultDlg : MonoBehaviour {
         }
 
         // 유져 전체 파괴한 몬스터 
-        GameInfoMgr.Instance.gameData.kill_monster += UIPlayDlg.instance.killMonster;
+        GameInfoMgr.Instance.gameData.kill_monster += UIPlayDlg.instance.killMonster - m_countedKillMonster;
         // 유져 전체 긁어온 돈
-        GameInfoMgr.Instance.gameData.collect_gold += UIPlayDlg.instance.gold;
+        GameInfoMgr.Instance.gameData.collect_gold += UIPlayDlg.instance.gold - m_countedGold;
+        m_countedKillMonster = UIPlayDlg.instance.killMonster;
+        m_countedGold = UIPlayDlg.instance.gold;
 
         // Saved after the score and totals are updated, so one save stores all of this round's
         // changes.

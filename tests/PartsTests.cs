@@ -102,7 +102,7 @@ public class PartsTests
 		for (int i = 0; i < 200 && !c.isStop; i++)
 		{
 			c.Update();
-			top = Mathf.Max(top, c.getPos.y);
+			top = System.Math.Max(top, c.getPos.y);
 		}
 		Assert.True(c.isStop);
 		Assert.Equal(1f, top, 2);

@@ -311,6 +311,8 @@ public class PlayTests
 	public void ContinueCostsThreeHundredPerPlayAtMostThreeThenRestart()
 	{
 		UIPlayDlg p = Play(0, 2);
+		Hit("gold");
+		Hit("monster");
 		Game.data.SetGold(700);
 		UIResultDlg r = p.resultDlg;
 		Die();
@@ -324,6 +326,10 @@ public class PlayTests
 		Game.Wait(5.1f);
 		Die();
 		Assert.Equal("900", r.textConCost.text);
+		Assert.Equal("1", r.killMonster.text);
+		GameDataManagement saved = new GameDataManagement();
+		saved.Load();
+		Assert.Equal(new long[] { 1, 1 }, new long[] { saved.kill_monster, saved.collect_gold });
 		Assert.False(r.btnConStart.interactable);
 		Game.data.AddGold(800);
 		Game.Wait(0.02f);
@@ -405,6 +411,11 @@ public class PlayTests
 		Game.Click("btnMenu");
 		Game.Wait(1.2f);
 		Assert.Equal("MainScene", Engine.sceneName);
+		p = Game.Play(false);
+		Hit("rival_car");
+		Game.Key();
+		Engine.PauseApp(true);
+		Assert.False(p.pauseDlg.isOpen);
 		Game.NoErrors();
 	}
 
