@@ -56,7 +56,7 @@ public class Enemy : MonoBehaviour
 
 	/// <summary>
 	/// Reuses a pooled object, so it must undo the last death: state back to IDLE, death particle
-	/// hidden, body kinematic with no leftover velocity.
+	/// hidden, Animator on again, body kinematic with no leftover velocity.
 	/// </summary>
 	public void Init(Vector3 _pos)
 	{
@@ -68,6 +68,11 @@ public class Enemy : MonoBehaviour
 		if(null != effect)
 		{
 			effect.SetActive(false);
+		}
+		
+		if(null != m_animater)
+		{
+			m_animater.enabled = true;
 		}
 		
 		if(null != m_rigidbody)

@@ -99,10 +99,10 @@ public class EnemyState_IDLE : FsmState<Enemy.eSTATE>
 				}
 				else
 				{
-					// After the start animation ends the shot is relaunched every frame, since
-					// m_isAction is never reset here.
+					// After the start animation ends the shot is launched once: the body stays
+					// non-kinematic until Init reuses the object.
 					if(!m_enemy.m_animation.isPlaying
-						&& null != m_enemy)
+						&& null != m_enemy && m_enemy.m_rigidbody.isKinematic)
 					{
 						m_enemy.effect.SetActive(false);
 						m_enemy.effect.SetActive(true);

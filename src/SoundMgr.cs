@@ -155,6 +155,7 @@ public class SoundMgr : MonoBehaviour
 
     public void PlayBGM(string _strPath)
     {
+        StopBGM();
         PlaySound(eTYPE.BGM, _strPath, getVolume_bgm, true, true);
     }
 

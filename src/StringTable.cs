@@ -99,6 +99,8 @@ public class StringTable
                 return m_recordList[_index].strText_jap;
 
             case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+            case SystemLanguage.ChineseTraditional:
                 return m_recordList[_index].strText_cha;
         }
 

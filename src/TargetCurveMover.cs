@@ -23,6 +23,7 @@ public class TargetCurveMover : Mover
 			m_path[ i ] = MathUtil.GetBezier3( getPos, center, m_target, (i+1) * 0.1f );
 		// m_target now holds the current waypoint, not the final destination.
 		m_target = m_path[ 0 ];
+		m_iPathIndex = 0;
 	}
 	
 	public override void Update()

@@ -15,7 +15,7 @@ public class UIFade : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Fades from clear to opaque and stays active; the callback runs when alpha reaches 1.
+	/// Fades from clear to opaque and stays active; the callback runs once when alpha reaches 1.
 	/// </summary>
 	public void Close(UnityAction _event) {
 		gameObject.SetActive(true);
@@ -52,6 +52,7 @@ public class UIFade : MonoBehaviour {
 			img.color = m_color;
 			if(m_color.a >= 1f && null != endEvent) {
 				endEvent();
+				endEvent = null;
 			}
 		}
 	}

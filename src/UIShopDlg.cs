@@ -273,6 +273,7 @@ public class UIShopDlg : MonoBehaviour
     public void Open()
     {
         gameObject.SetActive(true);
+        m_state = eSTATE.IDLE;
         SetPosIndex(kind == eKIND.car ? GameInfoMgr.Instance.gameData.carIndex : GameInfoMgr.Instance.gameData.userIndex);
         for (int i = 0; i < shopslotlist.Length; i++)
         {

@@ -30,6 +30,8 @@ namespace UnityEngine
 		German = 15,
 		Japanese = 22,
 		Korean = 23,
+		ChineseSimplified = 40,
+		ChineseTraditional = 41,
 		Unknown = 42,
 	}
 

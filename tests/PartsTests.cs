@@ -30,7 +30,7 @@ public class PartsTests
 		new StringTable(new List<Dictionary<string, string>> { Row(8, "b"), Row(7, "a"), Row(7, "x") }).WriteTable("Table/TestTable");
 		StringTable t = new StringTable("Table/TestTable");
 		File.Delete(Path.Combine(Application.dataPath, "Resources", "Table", "TestTable.bytes"));
-		var langs = new[] { (SystemLanguage.Korean, "kr"), (SystemLanguage.Japanese, "jp"), (SystemLanguage.Chinese, "cn"), (SystemLanguage.English, "en"), (SystemLanguage.French, "en") };
+		var langs = new[] { (SystemLanguage.Korean, "kr"), (SystemLanguage.Japanese, "jp"), (SystemLanguage.Chinese, "cn"), (SystemLanguage.English, "en"), (SystemLanguage.French, "en"), (SystemLanguage.ChineseSimplified, "cn"), (SystemLanguage.ChineseTraditional, "cn") };
 		foreach (var (lang, col) in langs)
 		{
 			t.SetCurLanguageType(lang);
@@ -107,6 +107,11 @@ public class PartsTests
 		Assert.True(c.isStop);
 		Assert.Equal(1f, top, 2);
 		Assert.Equal(new Vector3(4f, 0f, 0f), c.getPos);
+		c.SetTarget(Vector3.zero);
+		c.Start();
+		for (int i = 0; i < 200 && !c.isStop; i++)
+			c.Update();
+		Assert.Equal(Vector3.zero, c.getPos);
 
 		TargetNavPathMover n = new TargetNavPathMover();
 		n.SetOrgMoveSpeed(60f);
@@ -187,7 +192,8 @@ public class PartsTests
 
 		RotateLogic spin = Make<RotateLogic>();
 		uDragObject drag = Make<uDragObject>();
-		drag.transform.localPosition = new Vector3(1f, 2f, 0f);
+		drag.target = Make<Image>().GetComponent<RectTransform>();
+		drag.target.localPosition = new Vector3(1f, 2f, 0f);
 		drag.OnDrag(new PointerEventData { delta = new Vector2(10f, 5f) });
 		ActionEffect effect = Make<ActionEffect>();
 		effect.Open();
@@ -200,7 +206,8 @@ public class PartsTests
 
 		Game.Wait(0.25f);
 		Near(new Vector3(0f, 90f, 0f), spin.transform.localRotation.eulerAngles);
-		Near(new Vector3(11f, 7f, 0f), drag.transform.localPosition);
+		Near(new Vector3(11f, 7f, 0f), drag.target.localPosition);
+		Near(Vector3.zero, drag.transform.localPosition);
 		Assert.Equal(0.75f, fade.img.color.a, 2);
 		Game.Wait(0.8f);
 		Assert.False(fade.isOpen);
@@ -212,13 +219,13 @@ public class PartsTests
 		Game.Wait(1f);
 		Assert.False(talk.isOpen);
 
-		bool done = false;
-		fade.Close(() => done = true);
+		int done = 0;
+		fade.Close(() => done++);
 		Game.Wait(0.9f);
-		Assert.False(done);
+		Assert.Equal(0, done);
 		Assert.Equal(0.9f, fade.img.color.a, 2);
 		Game.Wait(0.2f);
-		Assert.True(done && fade.isOpen);
+		Assert.True(done == 1 && fade.isOpen);
 		Game.NoErrors();
 	}
 
@@ -239,6 +246,13 @@ public class PartsTests
 		Assert.Equal(Enemy.eSTATE.DEATH, e.getState.getCurStateType);
 		Engine.Frame();
 		Assert.Equal(Enemy.eSTATE.IDLE, e.getState.getCurStateType);
+
+		Enemy comet = Game.Spawn("monster_comet", UIPlayDlg.instance.car.transform.position + new Vector3(3f, 0f, 3f));
+		Game.Wait(0.05f);
+		Assert.False(comet.m_rigidbody.isKinematic);
+		comet.m_rigidbody.velocity = Vector3.zero;
+		Game.Wait(0.05f);
+		Assert.Equal(Vector3.zero, comet.m_rigidbody.velocity);
 		Game.NoErrors();
 	}
 

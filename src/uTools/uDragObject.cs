@@ -33,13 +33,13 @@ namespace uTools
 
         /// <summary>
         /// Each drag event tweens by the pointer delta over 0.02 seconds. The start point is read
-        /// from target, and the tween runs on this gameObject.
+        /// from target, and the tween runs on target.
         /// </summary>
         public void OnDrag(PointerEventData eventData)
         {
             Vector3 from = cacheTarget.localPosition;
             Vector3 to = from + new Vector3(eventData.delta.x, eventData.delta.y, 0);
-            uTweenPosition.Begin(gameObject, from, to, 0.02f);
+            uTweenPosition.Begin(cacheTarget.gameObject, from, to, 0.02f);
         }
     }
 }
