@@ -68,13 +68,13 @@ public class Buff_AddSpeed : BuffBase
         base.Open(_maxTime);
         // This class changes no speed itself; CarLogic.Update reads the speed flags from
         // UIPlayDlg.
-        MonoSingletonBase<UIPlayDlg>.instance.OpenAddSpeed();
+        UIPlayDlg.instance.OpenAddSpeed();
     }
 
     public override void OnEndEvent()
     {
         base.OnEndEvent();
-        MonoSingletonBase<UIPlayDlg>.instance.CloseAddSpeed();
+        UIPlayDlg.instance.CloseAddSpeed();
     }
 }
 
@@ -89,15 +89,15 @@ public class Buff_KeyInverse : BuffBase
     public override void Open(float _maxTime)
     {
         base.Open(_maxTime);
-        MonoSingletonBase<UIPlayDlg>.instance.OpenKeyInverse();
-        MonoSingletonBase<UIPlayDlg>.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
+        UIPlayDlg.instance.OpenKeyInverse();
+        UIPlayDlg.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
     }
 
     public override void OnEndEvent()
     {
         base.OnEndEvent();
-        MonoSingletonBase<UIPlayDlg>.instance.CloseKeyInverse();
-        MonoSingletonBase<UIPlayDlg>.instance.curFace.SetState(UIFaceLogic.eSTATE.idle);
+        UIPlayDlg.instance.CloseKeyInverse();
+        UIPlayDlg.instance.curFace.SetState(UIFaceLogic.eSTATE.idle);
     }
 }
 
@@ -112,15 +112,15 @@ public class Buff_MinSpeed : BuffBase
     public override void Open(float _maxTime)
     {
         base.Open(_maxTime);
-        MonoSingletonBase<UIPlayDlg>.instance.OpenMinSpeed();
-        MonoSingletonBase<UIPlayDlg>.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
+        UIPlayDlg.instance.OpenMinSpeed();
+        UIPlayDlg.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
     }
 
     public override void OnEndEvent()
     {
         base.OnEndEvent();
-        MonoSingletonBase<UIPlayDlg>.instance.CloseMinSpeed();
-        MonoSingletonBase<UIPlayDlg>.instance.curFace.SetState(UIFaceLogic.eSTATE.idle);
+        UIPlayDlg.instance.CloseMinSpeed();
+        UIPlayDlg.instance.curFace.SetState(UIFaceLogic.eSTATE.idle);
     }
 }
 
@@ -150,7 +150,7 @@ public  class Buff_missile:BuffBase
         }
         // 연속 발사 ; 
         m_actionTime=0.0f;
-        MonoSingletonBase<UIPlayDlg>.instance.car.Missile();
+        UIPlayDlg.instance.car.Missile();
     }
 
 }

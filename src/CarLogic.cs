@@ -96,7 +96,7 @@ public class CarLogic : MonoBehaviour
         // The car is placed at z equal to the current score, so position and score stay in the
         // same units. Kinematic with zero velocity keeps the Rigidbody from moving it after the
         // restart.
-        this.transform.position = new Vector3(-0.8f,0.05f,(float)MonoSingletonBase<UIPlayDlg>.instance.score);
+        this.transform.position = new Vector3(-0.8f,0.05f,(float)UIPlayDlg.instance.score);
         this.transform.rotation = Quaternion.identity;
         SetMover(1);
     }
@@ -109,7 +109,7 @@ public class CarLogic : MonoBehaviour
 
         for(int i=0;i<car_objectlist.Length;i++)
         {
-            car_objectlist[i].SetActive(i == XcSingleton<GameInfoMgr>.Instance.gameData.carIndex );
+            car_objectlist[i].SetActive(i == GameInfoMgr.Instance.gameData.carIndex );
         }
     }
 
@@ -121,11 +121,11 @@ public class CarLogic : MonoBehaviour
 
         // Slowdown takes priority over key inverse for the effect colour, and only one of the
         // three effects is ever active.
-        if(MonoSingletonBase<UIPlayDlg>.instance.isMinSpeed) // 감속
+        if(UIPlayDlg.instance.isMinSpeed) // 감속
         {
             effect_bonggo_green.SetActive(_isActive);
         }
-        else if(MonoSingletonBase<UIPlayDlg>.instance.isKeyInverse )    // 조작 반대 
+        else if(UIPlayDlg.instance.isKeyInverse )    // 조작 반대 
         {
             effect_bonggo_red.SetActive(_isActive );
         }
@@ -139,17 +139,17 @@ public class CarLogic : MonoBehaviour
     {
 		// All movement, speed-ups and buff timers freeze while pause, tutorial or result is open,
 		// or after death.
-		if(MonoSingletonBase<UIPlayDlg>.instance == null) return;
-        if(MonoSingletonBase<UIPlayDlg>.instance.pauseDlg.isOpen){
+		if(UIPlayDlg.instance == null) return;
+        if(UIPlayDlg.instance.pauseDlg.isOpen){
             return;
         }
-        if(MonoSingletonBase<UIPlayDlg>.instance.tutorial.isOpen){
+        if(UIPlayDlg.instance.tutorial.isOpen){
             return;
         }
-        if(MonoSingletonBase<UIPlayDlg>.instance.resultDlg.isOpen){
+        if(UIPlayDlg.instance.resultDlg.isOpen){
             return;
         }
-        if(MonoSingletonBase<UIPlayDlg>.instance.isDeath){
+        if(UIPlayDlg.instance.isDeath){
             return;
         }
         
@@ -158,7 +158,7 @@ public class CarLogic : MonoBehaviour
         float spd = this.speed;
         // Turbo ignores the item buffs. Without turbo, at speed 20, add alone gives 30, min alone
         // gives 10, and both give 20.
-        if(MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+        if(UIPlayDlg.instance.isTurbo)
         {
             spd = this.speed*Define.turbo_mult_speed;
             if(spd<Define.turbo_min_speed)
@@ -168,11 +168,11 @@ public class CarLogic : MonoBehaviour
         }
         else
         {
-            if(MonoSingletonBase<UIPlayDlg>.instance.isAddSpeed)
+            if(UIPlayDlg.instance.isAddSpeed)
             {
                 spd += this.speed*Define.item_add_speed/100.0f;
             }
-            if(MonoSingletonBase<UIPlayDlg>.instance.isMinSpeed)
+            if(UIPlayDlg.instance.isMinSpeed)
             {
                 spd -= this.speed*Define.item_min_speed/100.0f;
             }
@@ -238,7 +238,7 @@ public class CarLogic : MonoBehaviour
         this.transform.position = pos;
 
         // 스피드증가 
-        if(this.speed < Define.addspeed_maxspeed && MonoSingletonBase<UIPlayDlg>.instance.score > m_addSpeedScore)
+        if(this.speed < Define.addspeed_maxspeed && UIPlayDlg.instance.score > m_addSpeedScore)
         {
             m_addSpeedScore += Define.addspeed_check_score;
             this.speed+= Define.addspeed_value;
@@ -246,7 +246,7 @@ public class CarLogic : MonoBehaviour
             {
                 this.speed = Define.addspeed_maxspeed;
             }
-            MonoSingletonBase<UIPlayDlg>.instance.talk.Open(string.Format(XcSingleton<TableMgr>.Instance.stringTable.GetText(3),Define.addspeed_value));
+            UIPlayDlg.instance.talk.Open(string.Format(TableMgr.Instance.stringTable.GetText(3),Define.addspeed_value));
         }
         //buff 업데이트 
         for(int i=0;i<m_buffList.Count;i++)

@@ -14,12 +14,12 @@ public class CarMissile : MonoBehaviour
         m_speed = _speed;
         // The direction is fixed from the car's rotation when SetSpeed is called; it does not
         // follow the car afterwards.
-        m_direction = MonoSingletonBase<UIPlayDlg>.instance.car.transform.rotation * Vector3.forward;
+        m_direction = UIPlayDlg.instance.car.transform.rotation * Vector3.forward;
     }
     // Update is called once per frame
     void Update()
     {
-        if(MonoSingletonBase<UIPlayDlg>.instance.IsPause())
+        if(UIPlayDlg.instance.IsPause())
         {
             return;
         }

@@ -60,7 +60,7 @@ public class Car_missile_trigger : MonoBehaviour {
 		{
 			colliderlist.Add(collider);
 			// Index runs from maxCount-1 down to 0; with maxCount 3, missiles 2, 1, 0.
-			MonoSingletonBase<UIPlayDlg>.instance.car.ShootMissile(m_count-1, collider.enemy.transform);
+			UIPlayDlg.instance.car.ShootMissile(m_count-1, collider.enemy.transform);
 
 			m_count--;
 		}

@@ -18,10 +18,10 @@ public class DestoryMonster : MonoBehaviour
     /// </summary>
     void OnTriggerStay(Collider other)
     {
-        if(MonoSingletonBase<UIPlayDlg>.instance.isDeath){
+        if(UIPlayDlg.instance.isDeath){
             return;
         }
-        CarLogic car = MonoSingletonBase<UIPlayDlg>.instance.car;
+        CarLogic car = UIPlayDlg.instance.car;
         if(car==null){
             return;
         }

@@ -131,8 +131,8 @@ public class Enemy : MonoBehaviour
 	void Update () 
 	{
 		// 게임이 멈춤 상태
-		if( null != MonoSingletonBase<UIPlayDlg>.instance
-			&& MonoSingletonBase<UIPlayDlg>.instance.pauseDlg.isOpen )
+		if( null != UIPlayDlg.instance
+			&& UIPlayDlg.instance.pauseDlg.isOpen )
 		{
 			// While the pause, result or tutorial dialog is open the state machine is not
 			// advanced, which freezes movement and death effects.
@@ -140,14 +140,14 @@ public class Enemy : MonoBehaviour
 		}
 
 		// 게임이 멈춤 상태
-		if( null != MonoSingletonBase<UIPlayDlg>.instance
-			&& MonoSingletonBase<UIPlayDlg>.instance.resultDlg.isOpen )
+		if( null != UIPlayDlg.instance
+			&& UIPlayDlg.instance.resultDlg.isOpen )
 		{
 			return;
 		}
 
 		// 지금은 튜토리얼 상태
-		if(null != MonoSingletonBase<UIPlayDlg>.instance && MonoSingletonBase<UIPlayDlg>.instance.tutorial.isOpen)
+		if(null != UIPlayDlg.instance && UIPlayDlg.instance.tutorial.isOpen)
 		{
 			return;
 		}
@@ -159,17 +159,17 @@ public class Enemy : MonoBehaviour
 	{// 기본 몹 발사
 		// Horizontal push shrinks as the car speeds up and is capped at 1: at real_speed 20 it is
 		// 16, clamped to 1; at 35.5 it is 0.5; past 36 it turns negative and pushes the other way.
-		float time_ground = 36f - MonoSingletonBase<UIPlayDlg>.instance.car.real_speed;
+		float time_ground = 36f - UIPlayDlg.instance.car.real_speed;
 		if(1.0f < time_ground){ time_ground = 1.0f; }
 
 		// Upward launch scales with car speed and is capped at 100: real_speed 40 gives 60, 80
 		// gives 100.
-		float speed_power = (MonoSingletonBase<UIPlayDlg>.instance.car.real_speed * 1.5f);
+		float speed_power = (UIPlayDlg.instance.car.real_speed * 1.5f);
 		if(100f < speed_power){ speed_power = 100f; }
 		
 		m_rigidbody.isKinematic = false;
 		// 줄인 x,z에 공중으로 날리는 y 적용
-		m_rigidbody.velocity = (MonoSingletonBase<UIPlayDlg>.instance.car.transform.position - transform.position).normalized*time_ground
+		m_rigidbody.velocity = (UIPlayDlg.instance.car.transform.position - transform.position).normalized*time_ground
 			+ Vector3.up*speed_power;
 		m_rigidbody.angularVelocity = new Vector3(-45.0f, 0f, 0f);
 
@@ -212,7 +212,7 @@ public class Enemy : MonoBehaviour
 		m_rigidbody.isKinematic = false;
 		// 줄인 x,z에 공중으로 날리는 y 적용
 		
-		m_rigidbody.velocity = (MonoSingletonBase<UIPlayDlg>.instance.car.transform.position - transform.position).normalized*5f
+		m_rigidbody.velocity = (UIPlayDlg.instance.car.transform.position - transform.position).normalized*5f
 			+ Vector3.up*10f;
 		
 
@@ -226,12 +226,12 @@ public class Enemy : MonoBehaviour
 	/// </summary>
 	void OnTriggerEnter_Event(Collider other)
 	{
-		if(MonoSingletonBase<UIPlayDlg>.instance.isDeath) //죽었으면 pass
+		if(UIPlayDlg.instance.isDeath) //죽었으면 pass
 		{
 			return;
 		}
 
-		CarLogic car = MonoSingletonBase<UIPlayDlg>.instance.car;
+		CarLogic car = UIPlayDlg.instance.car;
 		if(null == car)
 		{
 			return;
@@ -253,79 +253,79 @@ public class Enemy : MonoBehaviour
 		// In turbo a rival car is knocked away and counted as a kill; otherwise both cars fly and
 		// the run ends.
 		case eKIND.car:
-			if(MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(UIPlayDlg.instance.isTurbo)
 			{
-				MonoSingletonBase<UIPlayDlg>.instance.AddTurbo(1, false);
+				UIPlayDlg.instance.AddTurbo(1, false);
 				Action_monster();
 				SoundMgr.Instance.PlayEffectSound("Sound/monster_3");
-				XcSingleton<GameInfoMgr>.Instance.gameData.kill_car++;
+				GameInfoMgr.Instance.gameData.kill_car++;
             }
 			else
 			{
 				Action_car(car);
 				Action_monster_car();
 				car.SetBongogoEffect(false);
-				MonoSingletonBase<UIPlayDlg>.instance.SetDeath();
-				MonoSingletonBase<UIPlayDlg>.instance.SetEffect_gameover(other.transform.position);
+				UIPlayDlg.instance.SetDeath();
+				UIPlayDlg.instance.SetEffect_gameover(other.transform.position);
                 SoundMgr.Instance.PlayEffectSound("Sound/death");
             }
 			break;
 		case eKIND.gold:
 			int gold = 1;
 			// The car at index 9 collects double gold per coin.
-			if(XcSingleton<GameInfoMgr>.Instance.gameData.IsGold_2(XcSingleton<GameInfoMgr>.Instance.gameData.carIndex))
+			if(GameInfoMgr.Instance.gameData.IsGold_2(GameInfoMgr.Instance.gameData.carIndex))
 			{
 				gold = 2;
 			}
-			XcSingleton<GameInfoMgr>.Instance.gameData.AddGold(gold);
-			MonoSingletonBase<UIPlayDlg>.instance.gold += gold;
+			GameInfoMgr.Instance.gameData.AddGold(gold);
+			UIPlayDlg.instance.gold += gold;
 			SoundMgr.Instance.PlayEffectSound("Sound/Coin");
 			break;
 		case eKIND.monster:
-            MonoSingletonBase<UIPlayDlg>.instance.SetEffect_crash(other.transform.position);
-			MonoSingletonBase<UIPlayDlg>.instance.killMonster++;
-			MonoSingletonBase<UIPlayDlg>.instance.AddTurbo(1, false);
+            UIPlayDlg.instance.SetEffect_crash(other.transform.position);
+			UIPlayDlg.instance.killMonster++;
+			UIPlayDlg.instance.AddTurbo(1, false);
 			Action_monster();
 			SoundMgr.Instance.PlayEffectSound("Sound/mob_hit");
 			break;
 		case eKIND.item_missile:
                 SoundMgr.Instance.PlayEffectSound("Sound/item");
-            MonoSingletonBase<UIPlayDlg>.instance.SetEffect_star(other.transform.position);
-			MonoSingletonBase<UIPlayDlg>.instance.AddMissile();
+            UIPlayDlg.instance.SetEffect_star(other.transform.position);
+			UIPlayDlg.instance.AddMissile();
 			break;
 		case eKIND.item_keyinverse:
 			// Debuffs and the speed item do nothing in turbo, yet the object still enters DEATH
 			// below and disappears.
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
                 SoundMgr.Instance.PlayEffectSound("Sound/item_debuff");
-                MonoSingletonBase<UIPlayDlg>.instance.SetEffect_red(other.transform.position);
-				MonoSingletonBase<UIPlayDlg>.instance.car.AddBuff(BuffBase.eKIND.KEY_INVERSE);
+                UIPlayDlg.instance.SetEffect_red(other.transform.position);
+				UIPlayDlg.instance.car.AddBuff(BuffBase.eKIND.KEY_INVERSE);
 			}
 			break;
 		case eKIND.item_minspeed:
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
                 SoundMgr.Instance.PlayEffectSound("Sound/item_debuff");
-                MonoSingletonBase<UIPlayDlg>.instance.SetEffect_green(other.transform.position);
-                MonoSingletonBase<UIPlayDlg>.instance.car.AddBuff(BuffBase.eKIND.MIN_SPEED);
+                UIPlayDlg.instance.SetEffect_green(other.transform.position);
+                UIPlayDlg.instance.car.AddBuff(BuffBase.eKIND.MIN_SPEED);
 			}
 			break;
 		case eKIND.item_addspeed:
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
                 SoundMgr.Instance.PlayEffectSound("Sound/item");
-                MonoSingletonBase<UIPlayDlg>.instance.SetEffect_star(other.transform.position);
-				MonoSingletonBase<UIPlayDlg>.instance.car.AddBuff(BuffBase.eKIND.ADD_SPEED);
+                UIPlayDlg.instance.SetEffect_star(other.transform.position);
+				UIPlayDlg.instance.car.AddBuff(BuffBase.eKIND.ADD_SPEED);
 			}
 			break;
 		case eKIND.item_turbo:
             SoundMgr.Instance.PlayEffectSound("Sound/item");
-            MonoSingletonBase<UIPlayDlg>.instance.SetEffect_star(other.transform.position);
-            MonoSingletonBase<UIPlayDlg>.instance.AddTurbo(9, true);
+            UIPlayDlg.instance.SetEffect_star(other.transform.position);
+            UIPlayDlg.instance.AddTurbo(9, true);
 			break;
 		case eKIND.jump:
-			MonoSingletonBase<UIPlayDlg>.instance.car.SetJump();
+			UIPlayDlg.instance.car.SetJump();
 			break;
 		}
 

@@ -37,7 +37,7 @@ public class EnemyState_Death : FsmState<Enemy.eSTATE>
 		switch(m_enemy.kind)
 		{
 		case Enemy.eKIND.gold:
-			m_enemy.transform.Translate(Vector3.up*Time.deltaTime* MonoSingletonBase<UIPlayDlg>.instance.GetGoldUp_speed());
+			m_enemy.transform.Translate(Vector3.up*Time.deltaTime* UIPlayDlg.instance.GetGoldUp_speed());
 			break;
 		// The monster cry plays once, about 0.1 s after the hit, choosing one of two clips at
 		// random.

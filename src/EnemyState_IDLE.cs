@@ -41,14 +41,14 @@ public class EnemyState_IDLE : FsmState<Enemy.eSTATE>
 		{
 			// While the speed buff is active, coins within 10 units on the ground plane slide
 			// toward the car at its current speed.
-			if(MonoSingletonBase<UIPlayDlg>.instance.isAddSpeed)
+			if(UIPlayDlg.instance.isAddSpeed)
 			{
-				Vector3 dir = MonoSingletonBase<UIPlayDlg>.instance.car.transform.position - m_enemy.transform.position;
+				Vector3 dir = UIPlayDlg.instance.car.transform.position - m_enemy.transform.position;
 				dir.y = 0f;
 				
 				if(dir.magnitude < 10)
 				{
-					m_enemy.transform.position += dir.normalized*Time.deltaTime*MonoSingletonBase<UIPlayDlg>.instance.car.real_speed*1.0f;
+					m_enemy.transform.position += dir.normalized*Time.deltaTime*UIPlayDlg.instance.car.real_speed*1.0f;
 				}
 			}
 		}
@@ -86,11 +86,11 @@ public class EnemyState_IDLE : FsmState<Enemy.eSTATE>
 			{
 				if(!m_isAction)
 				{
-					float remainDist = Mathf.Abs(m_enemy.transform.position.z - MonoSingletonBase<UIPlayDlg>.instance.car.gameObject.transform.position.z);
+					float remainDist = Mathf.Abs(m_enemy.transform.position.z - UIPlayDlg.instance.car.gameObject.transform.position.z);
 					
 					// Shooting starts when the z gap falls below half the car speed plus up to 1
 					// unit of jitter: at speed 30 roughly 14 to 16 units.
-					if(remainDist < MonoSingletonBase<UIPlayDlg>.instance.car.real_speed*0.5f + Random.Range(-1f, 1f))
+					if(remainDist < UIPlayDlg.instance.car.real_speed*0.5f + Random.Range(-1f, 1f))
 					{
 						m_enemy.m_animation.Play("comet_start");
 						m_isAction = true;

@@ -16,12 +16,12 @@ public class Enemy_Attack : MonoBehaviour
 			return;
 		}
 		
-		if(MonoSingletonBase<UIPlayDlg>.instance.isDeath) //죽었으면 pass
+		if(UIPlayDlg.instance.isDeath) //죽었으면 pass
 		{
 			return;
 		}
 		
-		CarLogic car = MonoSingletonBase<UIPlayDlg>.instance.car;
+		CarLogic car = UIPlayDlg.instance.car;
 		if(null == car)
 		{
 			return;
@@ -42,29 +42,29 @@ public class Enemy_Attack : MonoBehaviour
 		{
 		// Unlike Enemy, turbo gives no kill here; the hit is simply ignored.
 		case Enemy.eKIND.car:
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
 				enemy.Action_car(car);
 				car.SetBongogoEffect(false);
-				MonoSingletonBase<UIPlayDlg>.instance.SetDeath();
-				MonoSingletonBase<UIPlayDlg>.instance.SetEffect_gameover(other.transform.position);
+				UIPlayDlg.instance.SetDeath();
+				UIPlayDlg.instance.SetEffect_gameover(other.transform.position);
                 SoundMgr.Instance.PlayEffectSound("Sound/death");
             }
 			break;
 		case Enemy.eKIND.item_keyinverse:
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
                 SoundMgr.Instance.PlayEffectSound("Sound/item_debuff");
-                MonoSingletonBase<UIPlayDlg>.instance.SetEffect_red(other.transform.position);
-				MonoSingletonBase<UIPlayDlg>.instance.car.AddBuff(BuffBase.eKIND.KEY_INVERSE);
+                UIPlayDlg.instance.SetEffect_red(other.transform.position);
+				UIPlayDlg.instance.car.AddBuff(BuffBase.eKIND.KEY_INVERSE);
 			}
 			break;
 		case Enemy.eKIND.item_minspeed:
-			if(!MonoSingletonBase<UIPlayDlg>.instance.isTurbo)
+			if(!UIPlayDlg.instance.isTurbo)
 			{
                 SoundMgr.Instance.PlayEffectSound("Sound/item_debuff");
-                MonoSingletonBase<UIPlayDlg>.instance.SetEffect_green(other.transform.position);
-                MonoSingletonBase<UIPlayDlg>.instance.car.AddBuff(BuffBase.eKIND.MIN_SPEED);
+                UIPlayDlg.instance.SetEffect_green(other.transform.position);
+                UIPlayDlg.instance.car.AddBuff(BuffBase.eKIND.MIN_SPEED);
 			}
 			break;
 		}

@@ -27,8 +27,8 @@ public class SimpleFollow : MonoBehaviour
         pos.x = pos.x - diff.x;
         pos.z = pos.z - diff.z;
         // Both axes use the car's current real_speed each frame.
-        m_value_x.SetSpeed(MonoSingletonBase<UIPlayDlg>.instance.car.real_speed);
-        m_value_z.SetSpeed(MonoSingletonBase<UIPlayDlg>.instance.car.real_speed);
+        m_value_x.SetSpeed(UIPlayDlg.instance.car.real_speed);
+        m_value_z.SetSpeed(UIPlayDlg.instance.car.real_speed);
         m_value_x.SetTarget(pos.x);
         m_value_z.SetTarget(pos.z);
         m_value_x.Update();

@@ -13,7 +13,7 @@ public class StageMgr : MonoBehaviour
 
 	void Start()
 	{
-		m_nextZ = MonoSingletonBase<UIPlayDlg>.instance.car.transform.position.z + length;
+		m_nextZ = UIPlayDlg.instance.car.transform.position.z + length;
 		for (int i = 0; i < segments.Length; i++)
 		{
 			segments[i].Init(new Vector3(0f, 0f, m_nextZ));
@@ -23,7 +23,7 @@ public class StageMgr : MonoBehaviour
 
 	void Update()
 	{
-		float carZ = MonoSingletonBase<UIPlayDlg>.instance.car.transform.position.z;
+		float carZ = UIPlayDlg.instance.car.transform.position.z;
 		for (int i = 0; i < segments.Length; i++)
 		{
 			// 지나간 구간은 맨 앞으로

@@ -9,8 +9,8 @@ public class UIIntroDlg : MonoBehaviour
 	
 	// Use this for initialization
 	void Start () {
-		XcSingleton<TableMgr>.Instance.CheckLoad();
-		XcSingleton<GameInfoMgr>.Instance.CheckLoad();
+		TableMgr.Instance.CheckLoad();
+		GameInfoMgr.Instance.CheckLoad();
 		
 		CloudMgr.Instance.Init();
 		CloudMgr.Instance.Login();

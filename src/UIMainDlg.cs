@@ -84,8 +84,8 @@ public class UIMainDlg : MonoBehaviour
 	{
 		// Loads tables and game data here so they are ready before Start and Update read score and
 		// gold.
-		XcSingleton<TableMgr>.Instance.CheckLoad();
-		XcSingleton<GameInfoMgr>.Instance.CheckLoad();
+		TableMgr.Instance.CheckLoad();
+		GameInfoMgr.Instance.CheckLoad();
 		instance = this;
 		btnStart.onClick.AddListener(OnClick_Start);
 		
@@ -111,7 +111,7 @@ public class UIMainDlg : MonoBehaviour
 		optionDlg.Close();
 		exitDlg.Close();
 		// High score is read once; gold and counts are refreshed every frame in Update.
-		textHightScore.text = MathUtil.GetGoldString(XcSingleton<GameInfoMgr>.Instance.gameData.getScore);
+		textHightScore.text = MathUtil.GetGoldString(GameInfoMgr.Instance.gameData.getScore);
 		
 		if (!InappMgr.Instance.IsHideAds()) {
 			AdMgr.Instance.OpenBanner();
@@ -122,9 +122,9 @@ public class UIMainDlg : MonoBehaviour
 
 	// Update is called once per frame
 	void Update () {
-		textCarCount.text = XcSingleton<GameInfoMgr>.Instance.gameData.GetCarCount().ToString();
-		textUserCount.text = XcSingleton<GameInfoMgr>.Instance.gameData.GetUserCount().ToString();
-		textGold.text = MathUtil.GetGoldString(XcSingleton<GameInfoMgr>.Instance.gameData.getGold);
+		textCarCount.text = GameInfoMgr.Instance.gameData.GetCarCount().ToString();
+		textUserCount.text = GameInfoMgr.Instance.gameData.GetUserCount().ToString();
+		textGold.text = MathUtil.GetGoldString(GameInfoMgr.Instance.gameData.getGold);
 		
 		// Checked each frame so a purchase made on this menu hides the banner; deactivating the
 		// button keeps this to one pass.

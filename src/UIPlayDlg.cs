@@ -63,7 +63,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         // Time slows to 0.9 here; Update brings it down to 0.5, then back to 1.
         Time.timeScale = 0.9f;
         m_isDeathStartAction = true;
-        MonoSingletonBase<UIPlayDlg>.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
+        UIPlayDlg.instance.curFace.SetState(UIFaceLogic.eSTATE.debuff);
     }
 
     public void ReStart()
@@ -201,7 +201,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
     public void UpdateScoreAlarm()
     {
         // Alarms start only once the distance passes the stored score.
-        if (score < XcSingleton<GameInfoMgr>.Instance.gameData.getScore)
+        if (score < GameInfoMgr.Instance.gameData.getScore)
         {
             return;
         }
@@ -215,7 +215,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         // so a large jump catches up one step per frame.
         scorealarm *= 2;
         // Table text 2 is formatted with the current distance.
-        talk.Open(string.Format( XcSingleton<TableMgr>.Instance.stringTable.GetText(2), score));
+        talk.Open(string.Format( TableMgr.Instance.stringTable.GetText(2), score));
     }
 
     public void SetEffect_crash(Vector3 _pos)
@@ -295,14 +295,14 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         {
             m_turbo_time = 5;
 			// Some cars get a 7 second boost instead of 5.
-			if (XcSingleton<GameInfoMgr>.Instance.gameData.IsTurboTimeAdd(XcSingleton<GameInfoMgr>.Instance.gameData.carIndex))
+			if (GameInfoMgr.Instance.gameData.IsTurboTimeAdd(GameInfoMgr.Instance.gameData.carIndex))
 			{
 				m_turbo_time = 7;
 			}
 
 			m_turbo = 0;
             m_isturbo = true;
-            talk.Open(XcSingleton<TableMgr>.Instance.stringTable.GetText(1));
+            talk.Open(TableMgr.Instance.stringTable.GetText(1));
             car.effect_shield.SetActive(false);
             // Turning it off first restarts the shield and boost effects even if they were already
             // active.
@@ -383,9 +383,9 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         base.Awake();
 
         // 테이블 불러오기
-        XcSingleton<TableMgr>.Instance.CheckLoad();
+        TableMgr.Instance.CheckLoad();
         // Tables and game data must load before Start reads the selected user, car and texts.
-        XcSingleton<GameInfoMgr>.Instance.CheckLoad();
+        GameInfoMgr.Instance.CheckLoad();
 
         left.downEvent = OnClick_left;
         right.downEvent = OnClick_right;
@@ -447,9 +447,9 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         // Only the face matching the chosen user stays active, and it becomes the current face.
         for(int i=0; i<users.Length; i++)
         {
-            users[i].gameObject.SetActive(XcSingleton<GameInfoMgr>.Instance.gameData.userIndex==i);
+            users[i].gameObject.SetActive(GameInfoMgr.Instance.gameData.userIndex==i);
 
-            if (XcSingleton<GameInfoMgr>.Instance.gameData.userIndex == i)
+            if (GameInfoMgr.Instance.gameData.userIndex == i)
             {
                 curFace = users[i];
                 curFace.SetState(UIFaceLogic.eSTATE.idle);
@@ -487,7 +487,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
 
         if (resultDlg.isOpen)
         {
-            textGold.text = MathUtil.GetGoldString(XcSingleton<GameInfoMgr>.Instance.gameData.getGold);
+            textGold.text = MathUtil.GetGoldString(GameInfoMgr.Instance.gameData.getGold);
             return;
         }
         if (null!= tutorial && tutorial.isOpen) return;
@@ -549,10 +549,10 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         textScore.text = m_sb.ToString();
 
         // Gold text is rebuilt only when the amount changes.
-        if (m_showGold != XcSingleton<GameInfoMgr>.Instance.gameData.getGold)
+        if (m_showGold != GameInfoMgr.Instance.gameData.getGold)
         {
-            m_showGold = XcSingleton<GameInfoMgr>.Instance.gameData.getGold;
-            textGold.text = MathUtil.GetGoldString(XcSingleton<GameInfoMgr>.Instance.gameData.getGold);
+            m_showGold = GameInfoMgr.Instance.gameData.getGold;
+            textGold.text = MathUtil.GetGoldString(GameInfoMgr.Instance.gameData.getGold);
         }
 
         if(m_isturbo)
