@@ -159,7 +159,7 @@ public class Enemy : MonoBehaviour
 	{// 기본 몹 발사
 		// Horizontal push shrinks as the car speeds up and is capped at 1: at real_speed 20 it is
 		// 16, clamped to 1; at 35.5 it is 0.5; past 36 it turns negative and pushes the other way.
-		float time_ground = 36f - UIPlayDlg.instance.car.real_speed;
+		float time_ground = Define.addspeed_maxspeed - UIPlayDlg.instance.car.real_speed;
 		if(1.0f < time_ground){ time_ground = 1.0f; }
 
 		// Upward launch scales with car speed and is capped at 100: real_speed 40 gives 60, 80

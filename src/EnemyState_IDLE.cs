@@ -60,7 +60,7 @@ public class EnemyState_IDLE : FsmState<Enemy.eSTATE>
         		Vector3 mov = m_enemy.transform.position;
 				// The assignment replaces the position read above, so this moves the object 1 unit
 				// per second toward negative z.
-				mov = Vector3.back*Time.deltaTime*1.0f;
+				mov = Vector3.back*Time.deltaTime*Define.enemy_move_speed;
 				m_enemy.transform.position += mov;
 			}
 			break;

@@ -182,7 +182,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
     {
         // At a real speed of 20 this gives 16; the 100 cap only matters when real speed is below
         // -64.
-        float s = 36f - car.real_speed;
+        float s = Define.addspeed_maxspeed - car.real_speed;
 		if (s > 100f)
 		{
 			s = 100f;
@@ -273,7 +273,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
 				m_turbo += _add;
 				// The gauge holds 0 to 8 points; the ninth point fills it, which is why restart
 				// adds 9.
-				if (m_turbo > 8)
+				if (m_turbo > Define.turbo_max_value)
 				{
 					m_turbo = 0;
 
@@ -283,7 +283,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
 					}
 					m_turboSound = SoundMgr.Instance.PlayEffectSound("Sound/Turbo", 0.5f);
 
-					m_turbo_time = 5;
+					m_turbo_time = Define.maxTurboTime;
 					curFace.SetState(UIFaceLogic.eSTATE.fever);
 				}
 			}
@@ -291,13 +291,13 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         }
 
         m_turbo += _add;
-        if (m_turbo > 8)
+        if (m_turbo > Define.turbo_max_value)
         {
-            m_turbo_time = 5;
+            m_turbo_time = Define.maxTurboTime;
 			// Some cars get a 7 second boost instead of 5.
 			if (GameInfoMgr.Instance.gameData.IsTurboTimeAdd(GameInfoMgr.Instance.gameData.carIndex))
 			{
-				m_turbo_time = 7;
+				m_turbo_time = Define.maxTurboTime + Define.maxTurboTimeAdd_car;
 			}
 
 			m_turbo = 0;
@@ -321,7 +321,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
         }
 
         // Outside a boost the bar shows gauge points, for example 4 points fill half.
-        imgTurbo.fillAmount = (float)m_turbo / 8;
+        imgTurbo.fillAmount = (float)m_turbo / Define.turbo_max_value;
     }
     void OnClick_left()
     {
@@ -567,7 +567,7 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
             }
             // The bar always divides by 5, so a 7 second boost starts over-full, 7/5 = 1.4, which
             // fill amount clamps to 1 until 5 seconds remain.
-            imgTurbo.fillAmount = m_turbo_time/5;
+            imgTurbo.fillAmount = m_turbo_time/Define.maxTurboTime;
         }
 
         UpdateScoreAlarm();

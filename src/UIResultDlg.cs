@@ -37,10 +37,10 @@ public class UIResultDlg : MonoBehaviour {
         score.text = string.Format("{0:0}m",UIPlayDlg.instance.score);
         // The continue cost is 300 per playCount, so a playCount of 2 shows 600. OnClick_ConStart
         // and Update use the same formula.
-        textConCost.text = MathUtil.GetGoldString(300 * GameBaseMgr.Instance.playCount);
+        textConCost.text = MathUtil.GetGoldString(Define.restart_gold * GameBaseMgr.Instance.playCount);
 
         // 이어 하기 가능 하냐?
-        if(GameBaseMgr.Instance.playCount > 3)
+        if(GameBaseMgr.Instance.playCount > Define.max_restart_count)
         {
             btnConStart.gameObject.SetActive(false);
         }
@@ -129,7 +129,7 @@ public class UIResultDlg : MonoBehaviour {
 
     private void OnClick_ConStart()
     {
-        long cost = 300 * GameBaseMgr.Instance.playCount;
+        long cost = Define.restart_gold * GameBaseMgr.Instance.playCount;
         // Returns without any effect when the gold does not cover the cost.
         if (GameInfoMgr.Instance.gameData.getGold< cost)
             return;
@@ -162,7 +162,7 @@ public class UIResultDlg : MonoBehaviour {
         // Keeps the continue button usable only while the gold covers the current cost.
         if (!btnConStart.interactable)
         {
-            long cost = 300 * GameBaseMgr.Instance.playCount;
+            long cost = Define.restart_gold * GameBaseMgr.Instance.playCount;
             if (GameInfoMgr.Instance.gameData.getGold >= cost)
             {
                 btnConStart.interactable = true;
@@ -170,7 +170,7 @@ public class UIResultDlg : MonoBehaviour {
         }
         else
         {
-            long cost = 300 * GameBaseMgr.Instance.playCount;
+            long cost = Define.restart_gold * GameBaseMgr.Instance.playCount;
             if (GameInfoMgr.Instance.gameData.getGold < cost)
             {
                 btnConStart.interactable = false;
