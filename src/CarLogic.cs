@@ -96,7 +96,7 @@ public class CarLogic : MonoBehaviour
         // The car is placed at z equal to the current score, so position and score stay in the
         // same units. Kinematic with zero velocity keeps the Rigidbody from moving it after the
         // restart.
-        this.transform.position = new Vector3(-0.8f,0.05f,(float)UIPlayDlg.instance.score);
+        this.transform.position = new Vector3(-0.8f,0.05f,UIPlayDlg.instance.score);
         this.transform.rotation = Quaternion.identity;
         SetMover(1);
     }

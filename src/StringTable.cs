@@ -19,7 +19,7 @@ public class StringTable
         {
             StringRecord data = new StringRecord(pData);
             // A repeated index keeps the first record and drops the later ones.
-            if (m_recordList.ContainsKey((data.index)))
+            if (m_recordList.ContainsKey(data.index))
             {
                 continue;
             }

@@ -250,11 +250,9 @@ public class UIShopDlg : MonoBehaviour
 
         m_state = eSTATE.MOVE;
 
-        // The content x targets -m_index * dis. For example, index 3 with dis 155 gives -465.
-        float temp = (m_index * -dis);
-
         m_targetMove.SetValue(chiled.localPosition.x);
-        m_targetMove.SetTarget(temp);
+        // The content x targets -m_index * dis. For example, index 3 with dis 155 gives -465.
+        m_targetMove.SetTarget(m_index * -dis);
         m_targetMove.SetSpeed(movespeed);
     }
 
