@@ -159,8 +159,8 @@ public class Enemy : MonoBehaviour
 	{// 기본 몹 발사
 		// Horizontal push shrinks as the car speeds up and is capped at 1: at real_speed 20 it is
 		// 16, clamped to 1; at 35.5 it is 0.5; past 36 it turns negative and pushes the other way.
-		float time_ground = Define.addspeed_maxspeed - UIPlayDlg.instance.car.real_speed;
-		if(1.0f < time_ground){ time_ground = 1.0f; }
+		float speed_ground = Define.addspeed_maxspeed - UIPlayDlg.instance.car.real_speed;
+		if(1.0f < speed_ground){ speed_ground = 1.0f; }
 
 		// Upward launch scales with car speed and is capped at 100: real_speed 40 gives 60, 80
 		// gives 100.
@@ -169,7 +169,7 @@ public class Enemy : MonoBehaviour
 		
 		m_rigidbody.isKinematic = false;
 		// 줄인 x,z에 공중으로 날리는 y 적용
-		m_rigidbody.velocity = (UIPlayDlg.instance.car.transform.position - transform.position).normalized*time_ground
+		m_rigidbody.velocity = (UIPlayDlg.instance.car.transform.position - transform.position).normalized*speed_ground
 			+ Vector3.up*speed_power;
 		m_rigidbody.angularVelocity = new Vector3(-45.0f, 0f, 0f);
 

@@ -31,15 +31,15 @@ public class EnemyPont : MonoBehaviour  {
         var _scale = go.transform.localScale;
         ResUtil.SetAttach(go.transform, transform);
 
-        var _temp = transform.position;
+        var _pos = transform.position;
         // The enemy starts at this point's position flattened to ground height.
-        _temp.y = 0;
+        _pos.y = 0;
         go.transform.localScale = _scale;
 
         mob = go.GetComponent<Enemy>();
         if (null != mob)
         {
-            mob.Init(_temp);
+            mob.Init(_pos);
         }
     }
 

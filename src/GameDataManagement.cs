@@ -196,15 +196,15 @@ public class GameDataManagement : InfoManagement
 
 		carList.Clear();
 		// A missing entry is read as 0 and still added to the list.
-		int car_count = Converter.Get<int>(_data, "c_c", 0);
-		for(int i = 0; i < car_count; i++)
+		int count = Converter.Get<int>(_data, "c_c", 0);
+		for(int i = 0; i < count; i++)
 		{
 			carList.Add(Converter.Get<int>(_data, string.Format("c_{0}",i), 0));
 		}
 		
 		userList.Clear();
-		car_count = Converter.Get<int>(_data, "u_c", 0);
-		for(int i = 0; i < car_count; i++)
+		count = Converter.Get<int>(_data, "u_c", 0);
+		for(int i = 0; i < count; i++)
 		{
 			userList.Add(Converter.Get<int>(_data, string.Format("u_{0}",i), 0));
 		}

@@ -24,13 +24,13 @@ public class UIOptionDlg : MonoBehaviour
 	/// <summary>
 	/// Needs UIMainDlg.instance, so this only works while the main dialog exists.
 	/// </summary>
-	void OnClickRedit() {
+	void OnClick_Credit() {
 		UIMainDlg.instance.creditDlg.Open();
 	}
-	void OnClick_Sound(bool _isone) {
+	void OnClick_Sound(bool _isOn) {
 		// One toggle drives both music and effects, fully on or fully off.
-		SoundMgr.Instance.SetVolume_bgm(_isone ? 1f:0f,true);
-		SoundMgr.Instance.SetVolume_effect(_isone ? 1f:0f , true);
+		SoundMgr.Instance.SetVolume_bgm(_isOn ? 1f:0f,true);
+		SoundMgr.Instance.SetVolume_effect(_isOn ? 1f:0f , true);
 	}
 	
 	void OnClick_facebook() {
@@ -45,7 +45,7 @@ public class UIOptionDlg : MonoBehaviour
 	
 	void Awake()
 	{
-		btnCredit.onClick.AddListener(OnClickRedit);
+		btnCredit.onClick.AddListener(OnClick_Credit);
 		btnClose.onClick.AddListener(Close);
 		btnClose.onClick.AddListener(SoundMgr.Instance.PlayBtnSound);
 		toggle_sound.onValueChanged.AddListener(OnClick_Sound);

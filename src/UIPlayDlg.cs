@@ -499,11 +499,11 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
                // Hit first while time is 0.9 and reduced by twice the real seconds since the last
                // frame, so at about 60 fps it loses about 0.033 per frame and reaches the 0.5
                // floor in roughly 0.2 real seconds.
-               float i = (Time.realtimeSinceStartup - m_deathStartTime) * 2f;
+               float step = (Time.realtimeSinceStartup - m_deathStartTime) * 2f;
                 // Resetting the mark each frame makes the step depend on real frame time, not on
                 // the slowed scale.
                 m_deathStartTime = Time.realtimeSinceStartup;
-                Time.timeScale -= i;
+                Time.timeScale -= step;
                 if(Time.timeScale < 0.5f)
                 {
                     Time.timeScale = 0.5f;
@@ -514,11 +514,11 @@ public class UIPlayDlg : MonoSingletonBase<UIPlayDlg>
             {
                 // After the floor, time climbs back at half the real seconds elapsed, so 0.5 to
                 // 1.0 takes about one real second.
-                float i = (Time.realtimeSinceStartup - m_deathStartTime) * 0.5f;
+                float step = (Time.realtimeSinceStartup - m_deathStartTime) * 0.5f;
                 m_deathStartTime = Time.realtimeSinceStartup;
                 if(Time.timeScale < 1f)
                 {
-                    Time.timeScale += i;
+                    Time.timeScale += step;
                     if (Time.timeScale > 1f)
                     {
                         Time.timeScale = 1f;
